@@ -39,12 +39,14 @@ public class SearchToolWindowTests : IObjectExplorerService, INodeInformation
 		searchText.Focus();
 	}
 
-	public string Context { get; private set; }
+	string INodeInformation.Context
+	{
+		get { return asked.Last(); }
+	}
 
 	INodeInformation IObjectExplorerService.FindNode(string context)
 	{
 		asked.Add(context);
-		Context = context;
 		return this;
 	}
 
